@@ -21,8 +21,9 @@ public static class Program
         string line;
         while (!quit && (line = Console.ReadLine()) != null)
         {
-            if (!Scenes.Press(line.Trim()))
-                Console.WriteLine("There is no button '" + line.Trim() + "' on this screen.");
+            string name = line.Trim();
+            if (!Scenes.Press(name))
+                Console.WriteLine("There is no button '" + name + "' on this screen.");
             PlayerLoop.RunUntilIdle();
             if (!quit)
                 PrintScreen();

@@ -191,7 +191,7 @@ namespace UnityEngine
             routines.RemoveAll(r => !r.owner.alive);
             foreach (var r in routines.ToArray())
             {
-                if (r.wake > time || !r.owner.alive)
+                if (r.wake > time)
                     continue;
                 routines.Remove(r);
                 if (r.routine.MoveNext())
@@ -209,7 +209,7 @@ namespace UnityEngine
             {
                 Frame();
             }
-            while (pendingScene >= 0 || routines.Any(r => r.owner.alive));
+            while (pendingScene >= 0 || routines.Count > 0);
         }
     }
 
