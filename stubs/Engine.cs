@@ -142,11 +142,7 @@ namespace UnityEngine
         /// </summary>
         public static void Boot()
         {
-            foreach (GameObject o in objects.ToArray())
-            {
-                Object.Destroy(o);
-            }
-            routines.Clear();
+            objects.ForEach(o => o.kept = false);
             SceneManagement.SceneManager.LoadScene(0);
             RunUntilIdle();
         }
@@ -232,41 +228,36 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keeps its ints in a small file in the working folder, so they survive a restart.
+    /// Keeps its ints in a small file in the working folder, read at the first use and written on
+    /// each change, so they survive a restart.
     /// </summary>
     public static class PlayerPrefs
     {
         private const string path = "PlayerPrefs.txt";
+        private static readonly Dictionary<string, int> prefs = File.Exists(path)
+            ? File.ReadAllLines(path).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
+            : new Dictionary<string, int>();
 
-        static Dictionary<string, int> Load()
-        {
-            return File.Exists(path)
-                ? File.ReadAllLines(path).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
-                : new Dictionary<string, int>();
-        }
-
-        static void Save(Dictionary<string, int> prefs)
+        static void Save()
         {
             File.WriteAllLines(path, prefs.Select(p => p.Key + "=" + p.Value));
         }
 
         public static int GetInt(string key, int defaultValue)
         {
-            return Load().TryGetValue(key, out int value) ? value : defaultValue;
+            return prefs.TryGetValue(key, out int value) ? value : defaultValue;
         }
 
         public static void SetInt(string key, int value)
         {
-            var prefs = Load();
             prefs[key] = value;
-            Save(prefs);
+            Save();
         }
 
         public static void DeleteKey(string key)
         {
-            var prefs = Load();
             prefs.Remove(key);
-            Save(prefs);
+            Save();
         }
     }
 
