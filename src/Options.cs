@@ -101,10 +101,10 @@ public class Options : MonoBehaviour
     {
         FindObjectOfType<AudioManager>().Play("Click");
         resetAnimator.SetTrigger("chosen");
-        StartCoroutine(Reset0());
+        StartCoroutine(TriggerResetAnim());
         // The two coroutines overlap: the button shrinks at 0.1 s and the scores are deleted and
         // the button restored at 0.2 s.
-        StartCoroutine(Reset1());
+        StartCoroutine(ResetScoresDelay());
     }
 
     public void MenuPressed()
@@ -131,13 +131,13 @@ public class Options : MonoBehaviour
         SceneManager.LoadScene(1);
     }
 
-    IEnumerator Reset0()
+    IEnumerator TriggerResetAnim()
     {
         yield return new WaitForSecondsRealtime(0.1f);
         resetAnimator.SetTrigger("reduced");
     }
 
-    IEnumerator Reset1()
+    IEnumerator ResetScoresDelay()
     {
         yield return new WaitForSecondsRealtime(0.2f);
         // Deleting both keys makes the game read 0 through its GetInt defaults on its next start.
